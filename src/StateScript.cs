@@ -133,6 +133,7 @@ public class StateScript : MonoBehaviour {
 		if(tutorial)
 		{
 			transform.GetComponent<TutorialOver>().enabled = true;
+			transform.GetComponent<Tutorial>().enabled = true;
 		}
 		planetHalo.light.enabled = false;
 	

@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+// Runs the example (the host with its levels) in a process of its own, so every run starts with fresh statics.
+static class Game
+{
+    public const string Menu = "wait 6.1\n";
+    public const string Options = Menu + "tap 600 680\n";
+    public const string GalaxySelection = Options + "tap 270 420\ntap 512 680\ntap 512 493\nwait 2.5\n";
+    public const string NewGalaxy = GalaxySelection + "tap 678 251\ntap 500 280\ntype Andromeda\ntap 512 518\nwait 0.1\n";
+
+    public static string NewFolder() { return Directory.CreateTempSubdirectory().FullName; }
+
+    public static string[] Run(string commands, string data = null)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "example.dll") + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        start.Environment["PERSISTENT_DATA_PATH"] = data ?? NewFolder();
+        using (Process p = Process.Start(start))
+        {
+            p.StandardInput.Write(commands);
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+        }
+    }
+
+    // The lines of the last `show` in the output.
+    public static string[] LastShow(string[] output)
+    {
+        int start = Array.FindLastIndex(output, l => l.StartsWith("screen "));
+        return output.Skip(start).TakeWhile(l => l != "end").ToArray();
+    }
+}
