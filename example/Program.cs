@@ -151,6 +151,7 @@ static class Program
         GameObject drop = Make("BlackHole", 11.5f, -20, 0, hole.transform);
         drop.transform.localScale = new Vector3(3, 3, 3);
         drop.AddComponent<Renderer>().material = Mat("Black Hole");
+        drop.AddComponent<SphereCollider>();
 
         script.main_light = Make("Main Light", 0, 0, -30).transform;
         script.main_light.gameObject.AddComponent<Light>().intensity = 0.5f;

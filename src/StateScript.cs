@@ -872,12 +872,12 @@ public class StateScript : MonoBehaviour {
 	{
 		XmlNodeList documentList = currentSaves.SelectNodes("//save");
 		int deleteNode = -1;
-		for(int i = 1; i < documentList.Count; i++)
+		for(int i = 0; i < documentList.Count; i++)
 		{
 			if(documentList[i].Attributes[0].Value == systemName)
 				deleteNode = i;
 		}
-		if(deleteNode > 0)
+		if(deleteNode >= 0)
 		{
 			File.Delete (Application.persistentDataPath + "/Saves/" + galaxyName + "/" + systemName.Replace('/','_').Replace('\\','_') + ".xml");
 			documentList[deleteNode].ParentNode.RemoveChild(documentList[deleteNode]);
