@@ -208,6 +208,7 @@ namespace UnityEngine
             nextLevel = -1;
             foreach (GameObject g in scene.ToList()) Remove(g);
             timers.Clear();
+            RenderSettings.skybox = null;
             level = index;
             building = true;
             buildLevel(index);
