@@ -183,4 +183,40 @@ public class GalaxyEditorTests
         Assert.Contains("\"Drop a planet or the star into the black hole to delete it.\"", shows[3]);
         Assert.Contains("object BlackHole 512 650 at 11.5 -9 0", shows[3]);
     }
+
+    [Fact]
+    public void LoadedFadeInRampsTheVolumeUpOverTheFirstTenthOfTheLoop()
+    {
+        string data = Game.NewFolder();
+        Directory.CreateDirectory(Galaxy(data));
+        File.WriteAllText(Path.Combine(data, "Saves", "Saves.xml"), "<saves><save Name=\"Andromeda\" Icon=\"Galaxy Selection Icon\" /></saves>");
+        File.WriteAllText(Path.Combine(Galaxy(data), "Saves.xml"), "<saves><save Name=\"Faded\" Icon=\"DS_HUD_TrackButton-01\" /></saves>");
+        File.WriteAllText(Path.Combine(Galaxy(data), "Faded.xml"), "<system><star Name=\"Faded\" Fade=\"1\" Loops=\"2\" /><planets>"
+            + "<planet Name=\"Planet_Blue\" Orbit=\"0\" Clip=\"BaseLines/BaseLine_2\" Pitch=\"1\" Volume=\"0.8\" /></planets></system>");
+        string[] output = Game.Run(Game.GalaxySelection + "tap 346 251\ntap 290 384\nwait 0.1\ntap 57 350\nwait 0.1\ntap 172 384\nwait 0.2\nshow\nwait 1\nshow\n", data);
+        string[] shows = string.Join("\n", output).Split("screen ");
+        Assert.Contains("\"8 Seconds\"", shows[1]);
+        Assert.Contains("playing BaseLine_2 volume 0.47 pitch 1 loop", shows[1]);
+        Assert.Contains("playing BaseLine_2 volume 0.8 pitch 1 loop", shows[2]);
+    }
+
+    [Fact]
+    public void AnEighthPlanetFindsNoFreeOrbitAndIsDestroyed()
+    {
+        string more = string.Concat(Enumerable.Repeat("tap 972 235\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\n", 6));
+        string[] shown = Game.LastShow(Game.Run(Game.AddTwo + more + "wait 1\nshow\n"));
+        float[] xs = Objects(shown).Where(l => l.StartsWith("object Planet")).Select(l => float.Parse(l.Split(' ')[5])).OrderBy(x => x).ToArray();
+        Assert.Equal(new float[] { 5, 8, 11, 14, 17, 20, 23 }, xs);
+    }
+
+    [Fact]
+    public void NamesWithSlashesAndAmpersandsSaveAndLoadBack()
+    {
+        string data = Game.NewFolder();
+        string[] shown = Game.LastShow(Game.Run(Game.AddOne + "tap 600 500\ntap 260 50\ntype Rock & Roll/2\n" + Game.Save + "tap 57 250\nwait 0.1\ntap 57 350\nwait 0.1\nshow\n", data));
+        Assert.True(File.Exists(Path.Combine(Galaxy(data), "Rock & Roll_2.xml")));
+        Assert.Contains("<save Name=\"Rock &amp; Roll/2\"", File.ReadAllText(Path.Combine(Galaxy(data), "Saves.xml")));
+        Assert.Contains("gui field 132.1 16.13 266.24 67.58 \"Rock & Roll/2\"", shown);
+        Assert.Contains("object Planet_Red 320 384 at 5 0 0 texture Planet_Red", shown);
+    }
 }

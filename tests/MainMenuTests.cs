@@ -102,6 +102,8 @@ public class MainMenuTests
         output = Game.Run(Game.NewGalaxy + "show\n", data);
         Assert.DoesNotContain("level 2", output);
         Assert.Contains(Game.LastShow(output), l => l.Contains("Save with that name exists already!"));
+        output = Game.Run(Game.GalaxySelection + "tap 678 251\ntap 512 518\nshow\n");
+        Assert.Contains(Game.LastShow(output), l => l.Contains("Save with that name exists already!"));
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class ScrollMenuTests
 {
     class ListHost : MonoBehaviour

@@ -57,7 +57,6 @@ namespace UnityEngine
         {
             string[] w = line.Split(' ');
             Func<int, float> n = i => float.Parse(w[i], CultureInfo.InvariantCulture);
-            float seconds = w.Length > 3 ? n(3) : 1;
             switch (w[0])
             {
                 case "wait":
@@ -72,7 +71,7 @@ namespace UnityEngine
                     break;
                 case "move":
                     Vector2 from = touches.Length > 0 ? touches[0].position : (Vector2)mouse;
-                    int frames = Math.Max(1, (int)Math.Round(seconds * 30));
+                    int frames = Math.Max(1, (int)Math.Round((w.Length > 3 ? n(3) : 1) * 30));
                     for (int i = 1; i <= frames; i++)
                         Finger(TouchPhase.Moved, from.x + (n(1) - from.x) * i / frames, Screen.height - from.y + (n(2) - Screen.height + from.y) * i / frames);
                     break;
