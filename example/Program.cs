@@ -76,6 +76,7 @@ static class Program
         splash.AddComponent<Splash_Screen_Script>();
         Make("Logo", 0, 0, 0, splash.transform);
         Make("Background", 0, 0, 0, splash.transform).AddComponent<GUITexture>();
+        MainCamera(0, 0, -10);
     }
 
     static void MainMenu()

@@ -14,7 +14,7 @@ public class GalaxyEditorTests
     public void LibraryListsStylesThenSoundsScrollsLocksAndGoesBack()
     {
         string[] output = Game.Run(Game.NewGalaxy + "show\ntap 972 72\nshow\ntap 905 640\ntap 972 610\nwait 0.1\nshow\ntap 972 690\nwait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Equal(7, shows[1].Split('\n').Count(l => l.Contains("\"\" Style_")));
         Assert.Equal(9, shows[2].Split('\n').Count(l => l.EndsWith("\"\" Planet_Red")));
         Assert.DoesNotContain("HUD_Lock", shows[2]);
@@ -37,7 +37,7 @@ public class GalaxyEditorTests
     public void PlanetsGoToFreeOrbitsSwapAndFallIntoTheBlackHole()
     {
         string[] output = Game.Run(Game.AddTwo + "wait 1\nshow\npress 320 384\nmove 409 330 0.5\nwait 0.2\nshow\nrelease\nwait 0.1\nshow\npress 320 384\nmove 512 650 0.5\nrelease\nwait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("object Planet_Red 320 384 at 5 0 0", shows[1]);
         Assert.Contains("object Planet_Red 409 384 at 8 0 0", shows[1]);
         Assert.Contains("object BlackHole 512 650 at 11.5 -9 0", shows[2]);
@@ -58,7 +58,7 @@ public class GalaxyEditorTests
     public void SelectedPlanetShowsItsClipAndVolumeStepsWithinBounds()
     {
         string[] output = Game.Run(Game.AddOne + "tap 320 384\nwait 0.1\nshow\ntap 650 50\ntap 650 50\ntap 650 50\nwait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("tap 850 50\n", 5)) + "wait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("gui box 132.1 16.13 266.24 67.58 \"BaseLine_1\"", shows[1]);
         Assert.Contains("gui box 445.44 16.13 151.55 67.58 \"2 Seconds\"", shows[1]);
         Assert.Contains("\"VOLUME\\n100%\"", shows[1]);
@@ -70,7 +70,7 @@ public class GalaxyEditorTests
     public void StarShowsItsNameLoopsWithinBoundsAndTotalSeconds()
     {
         string[] output = Game.Run(Game.AddOne + "tap 600 500\ntap 260 50\ntype Vega\ntap 650 50\ntap 850 50\ntap 850 50\nwait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("tap 850 50\n", 20)) + "wait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("gui field 132.1 16.13 266.24 67.58 \"Vega\"", shows[1]);
         Assert.Contains("\"Loops\\n3\"", shows[1]);
         Assert.Contains("\"6 Seconds\"", shows[1]);
@@ -81,7 +81,7 @@ public class GalaxyEditorTests
     public void TappingTheStarLoopsItsPlanetsAroundItUntilTappedAgain()
     {
         string[] output = Game.Run(Game.AddTwo + "tap 172 384\nwait 0.5\nshow\ntap 172 384\nwait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("playing BaseLine_1 volume 1 pitch 1 loop", shows[1]);
         Assert.Contains("playing BaseLine_2 volume 1 pitch 1 loop", shows[1]);
         Assert.DoesNotContain("object Planet_Red 320 384", shows[1]);
@@ -128,7 +128,7 @@ public class GalaxyEditorTests
     {
         string data = Game.NewFolder();
         string[] output = Game.Run(TwoSaves + "tap 57 350\nwait 0.1\nshow\ntap 115 527\nwait 0.1\nshow\n", data);
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("object Vega 172 384", shows[1]);
         Assert.Contains("object Planet_Red 409 384 at 8 0 0", shows[1]);
         Assert.Contains("gui button 97.28 504.84 36.86 44.54 \"\" buttonStyle", shows[1]);
@@ -142,7 +142,7 @@ public class GalaxyEditorTests
     public void PlayRunsEverySaveInTurnWithGesturesThenStops()
     {
         string[] output = Game.Run(TwoSaves + "tap 57 150\nwait 0.5\nshow\npress 600 400\nmove 700 400 0.5\nrelease\npinch 512 384 100 400 0.5\nwait 0.1\nshow\nwait 2.6\nshow\ntap 57 150\nwait 0.1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("camera 0 0 -40 yaw 0 persp", shows[1]);
         Assert.Contains("\"Touch to move / Pinch to Zoom.\"", shows[1]);
         Assert.Contains("\"\" Bar", shows[1]);
@@ -175,7 +175,7 @@ public class GalaxyEditorTests
     {
         string steps = string.Concat(Enumerable.Repeat("tap 720 480\n", 8));
         string[] output = Game.Run(Game.Menu + "tap 512 493\nwait 2.5\n" + steps + "wait 0.4\nshow\ntap 290 480\nwait 1\nshow\npress 500 700\nwait 1\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("\"\" Tutorial Step 9", shows[1]);
         Assert.Contains("object BlackHole 512 ", shows[1]);
         Assert.Contains("\"\" Tutorial Step 8", shows[2]);
@@ -194,7 +194,7 @@ public class GalaxyEditorTests
         File.WriteAllText(Path.Combine(Galaxy(data), "Faded.xml"), "<system><star Name=\"Faded\" Fade=\"1\" Loops=\"2\" /><planets>"
             + "<planet Name=\"Planet_Blue\" Orbit=\"0\" Clip=\"BaseLines/BaseLine_2\" Pitch=\"1\" Volume=\"0.8\" /></planets></system>");
         string[] output = Game.Run(Game.GalaxySelection + "tap 346 251\ntap 290 384\nwait 0.1\ntap 57 350\nwait 0.1\ntap 172 384\nwait 0.2\nshow\nwait 1\nshow\n", data);
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("\"8 Seconds\"", shows[1]);
         Assert.Contains("playing BaseLine_2 volume 0.47 pitch 1 loop", shows[1]);
         Assert.Contains("playing BaseLine_2 volume 0.8 pitch 1 loop", shows[2]);
@@ -218,5 +218,14 @@ public class GalaxyEditorTests
         Assert.Contains("<save Name=\"Rock &amp; Roll/2\"", File.ReadAllText(Path.Combine(Galaxy(data), "Saves.xml")));
         Assert.Contains("gui field 132.1 16.13 266.24 67.58 \"Rock & Roll/2\"", shown);
         Assert.Contains("object Planet_Red 320 384 at 5 0 0 texture Planet_Red", shown);
+    }
+
+    [Fact]
+    public void NewPlanetHintShowsOnlyWhileASoundIsPicked()
+    {
+        string[] output = Game.Run(Game.Menu + "tap 512 493\nwait 2.5\npress 972 300\nwait 0.1\nshow\nrelease\nwait 2.5\ntap 972 72\npress 972 300\nwait 0.1\nshow\n");
+        string[] shows = Game.Shows(output);
+        Assert.DoesNotContain("Hint 1", shows[1]);
+        Assert.Contains("gui box 560 120 340 110 \"Drag the \u0332new planet onto the star to put it in orbit.\"", shows[2]);
     }
 }

@@ -35,6 +35,9 @@ static class Game
         }
     }
 
+    // The output cut at each `show`: [0] is what came before the first.
+    public static string[] Shows(string[] output) { return string.Join("\n", output).Split("screen "); }
+
     // The lines of the last `show` in the output.
     public static string[] LastShow(string[] output)
     {

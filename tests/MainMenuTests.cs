@@ -122,7 +122,7 @@ public class MainMenuTests
     public void BackClosesTheNameBoxThenTheListThenTurnsToTheMenu()
     {
         string[] output = Game.Run(Game.GalaxySelection + "tap 678 251\ntap 40 40\nshow\ntap 346 251\ntap 40 40\nshow\ntap 40 40\nshow\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.DoesNotContain("gui field", shows[1]);
         Assert.Contains("camera 0 0 3 yaw 180", shows[1]);
         Assert.DoesNotContain("gui box 225 320", shows[2]);

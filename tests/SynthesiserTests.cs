@@ -8,7 +8,7 @@ public class SynthesiserTests
     public void DragSetsTonesFromTheFingerDrawsTheWaveAndBackReturns()
     {
         string[] output = Game.Run(Game.Menu + "tap 512 239\nwait 0.1\npress 800 200\nmove 900 100 0.3\nshow\nmove 200 600 0.3\nshow\nrelease\nwait 0.1\nshow\ntap 512 30\nwait 0.1\ntap 512 239\nwait 0.1\nkey escape\n");
-        string[] shows = string.Join("\n", output).Split("screen ");
+        string[] shows = Game.Shows(output);
         Assert.Contains("playing Saw volume 0.37 pitch 1.69 loop", shows[1]);
         Assert.Contains("playing Sine volume 0.13 pitch 1.69 loop", shows[1]);
         Assert.Contains("playing Square volume 0 pitch 1.69 loop", shows[1]);

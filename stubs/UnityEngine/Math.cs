@@ -149,8 +149,8 @@ namespace UnityEngine
         public static int Range(int min, int max) { return random.Next(min, max); }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum EventType { MouseDown, MouseUp, MouseDrag, Repaint, mouseDown = MouseDown, mouseUp = MouseUp, mouseDrag = MouseDrag }
+    public enum EventType { MouseDown, MouseUp, MouseDrag, Repaint, mouseDown = MouseDown, mouseDrag = MouseDrag }
 }

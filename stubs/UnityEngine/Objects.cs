@@ -96,7 +96,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component
