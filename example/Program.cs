@@ -3,6 +3,7 @@
 // and materials), then runs the stand-in player from level 0 on the commands typed on standard input.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 static class Program
@@ -60,12 +61,12 @@ static class Program
     // What the inspector sets for every texture, style and skin a script shows: placeholders named after the field.
     static T Dress<T>(T script) where T : Component
     {
-        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(script) == null))
+        foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.GetValue(script) == null))
         {
             if (f.FieldType == typeof(Texture2D)) f.SetValue(script, Tex(f.Name));
             if (f.FieldType == typeof(GUISkin)) f.SetValue(script, new GUISkin { name = f.Name });
         }
-        foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GUIStyle)))
+        foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(GUIStyle)))
             f.SetValue(script, new GUIStyle { name = f.Name, normal = { background = Tex(f.Name) } });
         return script;
     }
@@ -82,7 +83,7 @@ static class Program
     static void MainMenu()
     {
         GameObject menu = Make("Menu", 0, 0, 0);
-        Menu_Script screens = Dress(menu.AddComponent<Menu_Script>());
+        Dress(menu.AddComponent<Menu_Script>());
         Menu_Gui_Script gui = Dress(menu.AddComponent<Menu_Gui_Script>());
         menu.AddComponent<OnTouch>();
         menu.AddComponent<BackgroundRandomiser>().skyboxes = new[] { Mat("Skybox Nebula"), Mat("Skybox Stars"), Mat("Skybox Dust") };
