@@ -117,7 +117,7 @@ static class Program
     {
         GameObject star = Make("Star", 0, 0, 0);
         star.tag = "Star";
-        Sphere<SunScript>(star, 1);
+        Sphere<SunScript>(star, 0.5f);
         star.AddComponent<LensFlare>();
         Make("Star_Object", 0, 0, 0, star.transform).AddComponent<Renderer>().material = Mat("Star");
         Make("Star Light", 0, 0, -2, star.transform).AddComponent<Light>().intensity = 0;

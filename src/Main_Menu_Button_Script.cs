@@ -64,6 +64,7 @@ public class Main_Menu_Button_Script : MonoBehaviour {
         break;
       case "SFX Volume":
         StateScript.sfx ^= true;
+        PlayerPrefs.SetInt("Sfx", StateScript.sfx ? 1 : 0);
         break;
       case "Advanced Options":
         Camera.mainCamera.cullingMask = ~((1 << 8) | (1 << 10));

@@ -613,6 +613,7 @@ public class StateScript : MonoBehaviour {
 
 				currentSaveIndex = saveIndex;
 				Load(save_menu.getNodeAttribute(saveIndex, 0));
+				save_menu.setSelected(saveIndex);
 				menuBlock = false;
 			}
 
@@ -1024,6 +1025,7 @@ public class StateScript : MonoBehaviour {
 	//FULL CALCULATION DOESNT CHANGE VOLUME
 	public static void calculatePlayLengthFull() 
 	{
+		playLength = 1;
 		foreach(Orbit orbit in Star.GetComponent<SunScript>().orbits)
 		{
 			if(orbit.assigned)

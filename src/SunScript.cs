@@ -207,7 +207,7 @@ public class SunScript : MonoBehaviour {
                 // before the wrap the fade-out value overrides the base volume set above.
                 if (StateScript.fadeOut && StateScript.playTime >= StateScript.playLength * (StateScript.rotations - 0.1))
                 {
-                    o.getPlanet().audio.volume = (10 *volume* (StateScript.playLength - StateScript.playTime) / (StateScript.playLength * (StateScript.rotations - 0.1f)));
+                    o.getPlanet().audio.volume = (10 *volume* (StateScript.playLength * StateScript.rotations - StateScript.playTime) / StateScript.playLength);
                 }
                 i++;
             }

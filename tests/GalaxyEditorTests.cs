@@ -69,7 +69,7 @@ public class GalaxyEditorTests
     [Fact]
     public void StarShowsItsNameLoopsWithinBoundsAndTotalSeconds()
     {
-        string[] output = Game.Run(Game.AddOne + "tap 600 500\ntap 260 50\ntype Vega\ntap 650 50\ntap 850 50\ntap 850 50\nwait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("tap 850 50\n", 20)) + "wait 0.1\nshow\n");
+        string[] output = Game.Run(Game.AddTwo + "press 409 384\nmove 512 650 0.5\nrelease\nwait 0.1\ntap 600 500\ntap 260 50\ntype Vega\ntap 650 50\ntap 850 50\ntap 850 50\nwait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("tap 850 50\n", 20)) + "wait 0.1\nshow\n");
         string[] shows = Game.Shows(output);
         Assert.Contains("gui field 132.1 16.13 266.24 67.58 \"Vega\"", shows[1]);
         Assert.Contains("\"Loops\\n3\"", shows[1]);
@@ -127,11 +127,13 @@ public class GalaxyEditorTests
     public void SaveListLoadsASaveAndTheArrowsReorderIt()
     {
         string data = Game.NewFolder();
-        string[] output = Game.Run(TwoSaves + "tap 57 350\nwait 0.1\nshow\ntap 115 527\nwait 0.1\nshow\n", data);
+        // A third system, Star_2, is saved by tapping Star_1; the up arrow's top is tapped, so the list snaps under the finger.
+        string[] output = Game.Run(TwoSaves + "tap 57 250\nwait 0.1\ntap 972 250\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\ntap 57 468\nwait 0.1\nshow\ntap 115 415\nwait 0.1\nshow\n", data);
         string[] shows = Game.Shows(output);
-        Assert.Contains("object Vega 172 384", shows[1]);
-        Assert.Contains("object Planet_Red 409 384 at 8 0 0", shows[1]);
-        Assert.Contains("gui button 97.28 504.84 36.86 44.54 \"\" buttonStyle", shows[1]);
+        Assert.Contains("object Star_1 172 384", shows[1]);
+        Assert.Contains("gui label 15 410 83 103 \"Star_1\"", shows[1]);
+        Assert.Contains("gui button 97.28 409.29 36.86 44.54 \"\" buttonStyle", shows[1]);
+        Assert.True(File.Exists(Path.Combine(Galaxy(data), "Star_2.xml")));
         Assert.Contains("gui label 15 301 83 103 \"Star_1\"", shows[2]);
         Assert.Contains("gui label 15 418 83 103 \"Vega\"", shows[2]);
         string saves = File.ReadAllText(Path.Combine(Galaxy(data), "Saves.xml"));
@@ -185,19 +187,20 @@ public class GalaxyEditorTests
     }
 
     [Fact]
-    public void LoadedFadeInRampsTheVolumeUpOverTheFirstTenthOfTheLoop()
+    public void LoadedFadeRampsTheVolumeUpOverTheFirstTenthAndDownOverTheLastTenth()
     {
         string data = Game.NewFolder();
         Directory.CreateDirectory(Galaxy(data));
         File.WriteAllText(Path.Combine(data, "Saves", "Saves.xml"), "<saves><save Name=\"Andromeda\" Icon=\"Galaxy Selection Icon\" /></saves>");
         File.WriteAllText(Path.Combine(Galaxy(data), "Saves.xml"), "<saves><save Name=\"Faded\" Icon=\"DS_HUD_TrackButton-01\" /></saves>");
-        File.WriteAllText(Path.Combine(Galaxy(data), "Faded.xml"), "<system><star Name=\"Faded\" Fade=\"1\" Loops=\"2\" /><planets>"
+        File.WriteAllText(Path.Combine(Galaxy(data), "Faded.xml"), "<system><star Name=\"Faded\" Fade=\"3\" Loops=\"2\" /><planets>"
             + "<planet Name=\"Planet_Blue\" Orbit=\"0\" Clip=\"BaseLines/BaseLine_2\" Pitch=\"1\" Volume=\"0.8\" /></planets></system>");
-        string[] output = Game.Run(Game.GalaxySelection + "tap 346 251\ntap 290 384\nwait 0.1\ntap 57 350\nwait 0.1\ntap 172 384\nwait 0.2\nshow\nwait 1\nshow\n", data);
+        string[] output = Game.Run(Game.GalaxySelection + "tap 346 251\ntap 290 384\nwait 0.1\ntap 57 350\nwait 0.1\ntap 172 384\nwait 0.2\nshow\nwait 1\nshow\nwait 6.5\nshow\n", data);
         string[] shows = Game.Shows(output);
         Assert.Contains("\"8 Seconds\"", shows[1]);
         Assert.Contains("playing BaseLine_2 volume 0.47 pitch 1 loop", shows[1]);
         Assert.Contains("playing BaseLine_2 volume 0.8 pitch 1 loop", shows[2]);
+        Assert.Contains("playing BaseLine_2 volume 0.53 pitch 1 loop", shows[3]);
     }
 
     [Fact]

@@ -10,9 +10,9 @@ static class Game
     public const string Options = Menu + "tap 600 680\n";
     public const string GalaxySelection = Options + "tap 270 420\ntap 512 680\ntap 512 493\nwait 2.5\n";
     public const string NewGalaxy = GalaxySelection + "tap 678 251\ntap 500 280\ntype Andromeda\ntap 512 518\nwait 0.1\n";
-    // In the galaxy editor: pick Bass 1 from the library and drag it onto the star; then Bass 2 too.
+    // In the galaxy editor: pick Bass 1 from the library and drag it onto the star; then Bass 2, dropped on the star's centre.
     public const string AddOne = NewGalaxy + "tap 972 72\ntap 972 72\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\n";
-    public const string AddTwo = AddOne + "tap 972 160\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\n";
+    public const string AddTwo = AddOne + "tap 972 160\npress 527 222\nmove 172 384 0.5\nrelease\nwait 0.1\n";
     public const string Save = "tap 57 700\nwait 0.1\n";
 
     public static string NewFolder() { return Directory.CreateTempSubdirectory().FullName; }

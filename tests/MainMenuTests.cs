@@ -37,13 +37,15 @@ public class MainMenuTests
     public void SoundEffectsFlipFromTheObjectAndTheToggleAndThePrefIsKept()
     {
         string data = Game.NewFolder();
-        string[] output = Game.Run(Game.Options + "tap 270 239\nwait 0.1\nshow\ntap 510 197\ntap 510 197\n", data);
-        string[] shown = Game.LastShow(output);
+        string[] shown = Game.LastShow(Game.Run(Game.Options + "tap 270 239\nwait 0.1\nshow\n", data));
         Assert.Contains(shown, l => l.EndsWith("SfxToggle off"));
         Assert.Contains(shown, l => l.StartsWith("object SFX Volume") && l.EndsWith("texture SFX_OFF"));
-        shown = Game.LastShow(Game.Run(Game.Options + "wait 0.1\nshow\n", data));
+        string[] output = Game.Run(Game.Options + "wait 0.1\nshow\ntap 510 197\nwait 0.1\nshow\n", data);
+        shown = Game.Shows(output)[1].Split('\n');
         Assert.Contains(shown, l => l.EndsWith("SfxToggle off"));
         Assert.Contains(shown, l => l.EndsWith("texture SFX_OFF"));
+        Assert.Contains(Game.LastShow(output), l => l.EndsWith("texture SFX_ON"));
+        Assert.Contains("Sfx=1", File.ReadAllLines(Path.Combine(data, "prefs.txt")));
     }
 
     [Fact]

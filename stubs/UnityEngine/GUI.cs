@@ -35,6 +35,14 @@ namespace UnityEngine
 
         static bool Is(EventType type, Rect r) { return Event.current.type == type && r.Contains(Event.current.mousePosition); }
 
+        // A release reacts only where the press began too, and the control that reacts uses the event.
+        static bool Clicked(Rect r)
+        {
+            if (!Is(EventType.MouseUp, r) || !r.Contains(Player.press)) return false;
+            Event.current.type = EventType.Used;
+            return true;
+        }
+
         static void Draw(string kind, Rect r, string text, Object texture, string state)
         {
             if (Event.current.type == EventType.Repaint) Player.Draw(kind, r, text, texture, state);
@@ -42,14 +50,14 @@ namespace UnityEngine
 
         static Texture Image(GUIStyle style) { return style == null ? null : style.normal.background; }
 
-        public static bool Button(Rect r, Texture image) { Draw("button", r, "", image, null); return Is(EventType.MouseUp, r); }
+        public static bool Button(Rect r, Texture image) { Draw("button", r, "", image, null); return Clicked(r); }
         public static bool Button(Rect r, string text) { return Button(r, text, null); }
-        public static bool Button(Rect r, string text, GUIStyle style) { Draw("button", r, text, Image(style), null); return Is(EventType.MouseUp, r); }
+        public static bool Button(Rect r, string text, GUIStyle style) { Draw("button", r, text, Image(style), null); return Clicked(r); }
         public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, text, null); }
 
         public static bool Toggle(Rect r, bool value, string text, GUIStyle style)
         {
-            if (Is(EventType.MouseUp, r)) value = !value;
+            if (Clicked(r)) value = !value;
             Draw("toggle", r, text, Image(style), value ? "on" : "off");
             return value;
         }

@@ -152,5 +152,5 @@ namespace UnityEngine
     public enum KeyCode { Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum EventType { MouseDown, MouseUp, MouseDrag, Repaint, mouseDown = MouseDown, mouseDrag = MouseDrag }
+    public enum EventType { MouseDown, MouseUp, MouseDrag, Repaint, Used, mouseDown = MouseDown, mouseDrag = MouseDrag }
 }

@@ -29,6 +29,7 @@ namespace UnityEngine
         internal static int nextLevel = -1;
         internal static Touch[] touches = new Touch[0];
         internal static Vector3 mouse;
+        internal static Vector2 press;
         internal static Rect focus;
         internal static string typed;
         static Action<int> buildLevel;
@@ -114,6 +115,7 @@ namespace UnityEngine
             touches = new[] { new Touch { position = mouse, phase = phase } }.Concat(more).ToArray();
             EventType type = phase == TouchPhase.Began ? EventType.MouseDown : phase == TouchPhase.Moved ? EventType.MouseDrag : EventType.MouseUp;
             input = new Event { type = type, mousePosition = new Vector2(x, y) };
+            if (phase == TouchPhase.Began) press = input.mousePosition;
             mouseUp = phase == TouchPhase.Ended;
             Frame();
             touches = phase == TouchPhase.Ended ? new Touch[0] : touches.Select(t => new Touch { position = t.position, phase = TouchPhase.Stationary }).ToArray();
