@@ -119,7 +119,7 @@ public class Menu_Gui_Script : MonoBehaviour {
             //Button to create the new galaxy and move to the next scene
             if (GUI.Button (new Rect(Screen.width * 0.4f, Screen.height * 0.6f, Screen.width * 0.2f, Screen.height * 0.15f), HUD_Start)) {
                 //A valid name
-                if ( !Directory.Exists(Application.persistentDataPath + @"/Saves/" + StateScript.galaxyName) ) {
+                if ( Path.GetFileName(StateScript.galaxyName) == StateScript.galaxyName && !Directory.Exists(Application.persistentDataPath + @"/Saves/" + StateScript.galaxyName) ) {
                     Directory.CreateDirectory(Application.persistentDataPath + @"/Saves/" + StateScript.galaxyName);
 
                     XmlDocument newDoc = new XmlDocument();

@@ -680,6 +680,9 @@ public class Scroll_Menu {
 					// and pitch 110 give (275-50+110)/110 = 3.04, so item 3. A tap in a gap picks
 					// the item before it.
 					selected = (int)((mouse.x - X - itemOffset) / (itemIconWidth + itemGap));
+					if (selected >= nodes.Count) {
+						selected = -1;
+					}
 					if (StateScript.sfx && playSound) {
 						Camera.mainCamera.audio.Play ();
 					}
@@ -717,6 +720,9 @@ public class Scroll_Menu {
 				if (dragDelay < 0.1) {
 					dragDelay = 0.0f;
 					selected = (int)((mouse.y - Y - itemOffset) / (itemIconHeight + itemGap));
+					if (selected >= nodes.Count) {
+						selected = -1;
+					}
 					if (StateScript.sfx && playSound) {
 						Camera.mainCamera.audio.Play ();
 					}
@@ -773,16 +779,15 @@ public class Scroll_Menu {
 	///Returns if the control is at the last node.
 	///</sumary>
 	public bool atEnd () {
-		// The end mark here is Length plus one gap. beyondEnd uses the same mark, which lies one
-		// gap short of the offset jumpToEnd sets: Length -250 with a 10 px gap gives -240.
-		return itemOffset == Length + itemGap;
+		// The end mark is Length, the offset jumpToEnd sets; beyondEnd uses the same mark.
+		return itemOffset == Length;
 	}
 	
 	///<sumary>
 	///Returns if the difference is beyond the last node.
 	///</sumary>
 	public bool beyondEnd () {
-		return itemOffset < Length + itemGap;
+		return itemOffset < Length;
 	}
 	
 	///<sumary>

@@ -37,7 +37,7 @@ public class ShowWave : MonoBehaviour {
 
 	float Saw(float x){
 		if (volumeSaw > 0) {
-			return 2*(x%(Mathf.PI))/Mathf.PI - 1;
+			return (x%(2*Mathf.PI))/Mathf.PI - 1;
 		}
 		else
 			return 0;

@@ -314,8 +314,8 @@ public class StateScript : MonoBehaviour {
 					fileData+="Name" + " = \"" + script.orbits[i].getPlanet().name + "\" ";
 					fileData+="Orbit" + " = \"" + script.orbits[i].getRadius();
 					fileData+= "\" Clip" + " = \"" + script.orbits[i].getPlanet().audio.clip.name.Split('_')[0] + "s/" + script.orbits[i].getPlanet().audio.clip.name;
-					fileData+= "\" Pitch" + " = \"" + script.orbits[i].getPlanet().audio.pitch;		
-					fileData+= "\" Volume" + " = \"" + script.orbits[i].getPlanet().GetComponent<PlanetScript>().baseVolume;
+					fileData+= "\" Pitch" + " = \"" + XmlConvert.ToString(script.orbits[i].getPlanet().audio.pitch);		
+					fileData+= "\" Volume" + " = \"" + XmlConvert.ToString(script.orbits[i].getPlanet().GetComponent<PlanetScript>().baseVolume);
 					fileData+= "\" />";
 				}
 			}
@@ -377,43 +377,49 @@ public class StateScript : MonoBehaviour {
 			//start loading
 			XmlTextReader reader = new XmlTextReader (Application.persistentDataPath + "/Saves/" + galaxyName + "/" + name + ".xml");
 			reader.XmlResolver = null;
-			reader.Read();
-			
-			while(reader.Read())
+			try
 			{
-				reader.MoveToContent();
-				if(reader.Name == "star")
+				reader.Read();
+			
+				while(reader.Read())
 				{
-					star.name = reader.GetAttribute(0);
-					fade = XmlConvert.ToInt32(reader.GetAttribute(1));
-					if(fade == 1 || fade == 3)
-						fadeIn = true;
-					if(fade == 2 || fade == 3)
-						fadeOut = true;
-					rotations = XmlConvert.ToInt32(reader.GetAttribute(2));
-				}
+					reader.MoveToContent();
+					if(reader.Name == "star")
+					{
+						star.name = reader.GetAttribute(0);
+						fade = XmlConvert.ToInt32(reader.GetAttribute(1));
+						if(fade == 1 || fade == 3)
+							fadeIn = true;
+						if(fade == 2 || fade == 3)
+							fadeOut = true;
+						rotations = XmlConvert.ToInt32(reader.GetAttribute(2));
+					}
 				
-				if(reader.Name == "planet")
-				{
-					GameObject planet;
+					if(reader.Name == "planet")
+					{
+						GameObject planet;
 					
 					
-					planet = Instantiate(Resources.Load(reader.GetAttribute(0)) as GameObject) as GameObject;
-					planet.name = reader.GetAttribute(0);
-					int orbit = XmlConvert.ToInt32(reader.GetAttribute(1));
-					PlanetScript aPlanet = planet.GetComponent<PlanetScript>();
-					planet.transform.parent = star.transform;
-					AudioSource planetAudio = planet.AddComponent("AudioSource") as AudioSource;
-					planetAudio.playOnAwake = false;
-					planetAudio.clip = Resources.Load("Music/Planet Audio Samples/" + reader.GetAttribute(2)) as AudioClip;
-					planetAudio.pitch = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(3));
-					planetAudio.volume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
-					aPlanet.baseVolume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
-					calculatePlayLength(planetAudio);
-					aPlanet.changeOrbit((orbit));
+						planet = Instantiate(Resources.Load(reader.GetAttribute(0)) as GameObject) as GameObject;
+						planet.name = reader.GetAttribute(0);
+						int orbit = XmlConvert.ToInt32(reader.GetAttribute(1));
+						PlanetScript aPlanet = planet.GetComponent<PlanetScript>();
+						planet.transform.parent = star.transform;
+						AudioSource planetAudio = planet.AddComponent("AudioSource") as AudioSource;
+						planetAudio.playOnAwake = false;
+						planetAudio.clip = Resources.Load("Music/Planet Audio Samples/" + reader.GetAttribute(2)) as AudioClip;
+						planetAudio.pitch = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(3));
+						planetAudio.volume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
+						aPlanet.baseVolume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
+						calculatePlayLength(planetAudio);
+						aPlanet.changeOrbit((orbit));
+					}
 				}
 			}
-			reader.Close();
+			finally
+			{
+				reader.Close();
+			}
 		}
 		else
 		{
@@ -587,7 +593,7 @@ public class StateScript : MonoBehaviour {
 							if(newPlanet != null)
 							{
 								//if new Planet is at full size 
-								if(newPlanet.transform.localScale.x == 5)
+								if(newPlanet.transform.localScale.x == 2.5f)
 								{
 									newPlanet.audio.Stop();
 									Destroy(newPlanet);
@@ -680,7 +686,7 @@ public class StateScript : MonoBehaviour {
 				
 				sun.Stop();
 				sun.Delete();
-				currentSaveIndex = saveIndex;
+				currentSaveIndex = save_menu.getSelected();
 				Load(string.Empty);
 			}
 

@@ -66,7 +66,10 @@ public class SunScript : MonoBehaviour {
 
     void OnMouseDown()
     {
-        StateScript.BlackHole.GetComponent<BlackHoleMovement>().MoveToEnd();
+        if (StateScript.playString == "Play")
+        {
+            StateScript.BlackHole.GetComponent<BlackHoleMovement>().MoveToEnd();
+        }
     }
 
     void OnMouseDrag()

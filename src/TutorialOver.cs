@@ -19,7 +19,7 @@ class Box
 	float MaxTime = 2f;
 	/// <summary>
 	/// Starts at -1, so a box stays hidden until first triggered. Draw then sets it to MaxTime, and
-	/// countDown lowers it on each GUI pass in which the box is active.
+	/// countDown lowers it once a frame while the box is active.
 	/// </summary>
 	float time = -1f;
 	private string ID;
@@ -207,6 +207,7 @@ public class TutorialOver : MonoBehaviour {
 		}
 		else
 		{
+			bool blackHoleHint = false;
 			foreach (Box b in boxes) 
 			{
 				if (b.MouseOverTrigger() || b.isOnTime())
@@ -220,16 +221,18 @@ public class TutorialOver : MonoBehaviour {
                     if (b.getID() == "Blackhole")
                     {
                         BlackHoleScript.MoveToEnd();
+                        blackHoleHint = true;
                     }
-                    else if (BlackHoleScript.isAtEnd)
+                    else if (BlackHoleScript.isAtEnd && !blackHoleHint)
                     {
                         BlackHoleScript.MoveToStart();
                     }					
-					// Counts down on every GUI pass in which the box is active, including while
-					// its trigger is held.
-					b.countDown();
+					// Counts down once a frame, in the repaint pass, while the box is active,
+					// including while its trigger is held.
+					if (Event.current.type == EventType.Repaint)
+						b.countDown();
 				}
-                else if (BlackHoleScript.isAtEnd)
+                else if (BlackHoleScript.isAtEnd && !blackHoleHint)
                 {
                     BlackHoleScript.MoveToStart();
                 }

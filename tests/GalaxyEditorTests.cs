@@ -23,6 +23,10 @@ public class GalaxyEditorTests
         Assert.Contains("purchase unlock_full_version refused", output);
         Assert.DoesNotContain(output, l => l.StartsWith("sound BaseLine_11"));
         Assert.Contains("gui texture 931 39 83 66 \"\" Style_Bass", shows[4]);
+        // A tap below the last of the two Beats picks nothing.
+        string[] below = Game.Run(Game.NewGalaxy + "tap 972 160\ntap 972 400\nwait 0.1\nshow\n");
+        Assert.DoesNotContain(below, l => l.StartsWith("error"));
+        Assert.DoesNotContain(Game.LastShow(below), l => l.StartsWith("object Planet_Blue"));
     }
 
     [Fact]
@@ -109,6 +113,11 @@ public class GalaxyEditorTests
             File.ReadAllText(Path.Combine(Galaxy(data), "Star_1.xml")));
         Assert.Contains("<save Name=\"Star_1\" Icon=\"DS_HUD_TrackButton-01\" />", File.ReadAllText(Path.Combine(Galaxy(data), "Saves.xml")));
         Assert.Contains("gui label 15 301 83 103 \"Star_1\"", shown);
+        // Where the decimal separator is a comma, a volume of 90% is written and loaded back all the same.
+        string comma = Game.NewFolder();
+        string[] loaded = Game.Run(Game.AddOne + "tap 320 384\nwait 0.1\ntap 650 50\n" + Game.Save + "tap 57 250\nwait 0.1\ntap 57 350\nwait 0.1\ntap 320 384\nwait 0.1\nshow\n", comma, "de_DE.UTF-8");
+        Assert.Contains("Volume=\"0.9\"", File.ReadAllText(Path.Combine(Galaxy(comma), "Star_1.xml")));
+        Assert.Contains(Game.LastShow(loaded), l => l.EndsWith("\"VOLUME\\n90%\""));
     }
 
     [Fact]
@@ -119,6 +128,12 @@ public class GalaxyEditorTests
         Assert.True(File.Exists(Path.Combine(Galaxy(data), "Star_1.xml")));
         Assert.Contains("gui field 132.1 16.13 266.24 67.58 \"Star\"", shown);
         Assert.DoesNotContain(shown, l => l.StartsWith("object Planet"));
+        // Named after New, the empty system's arrows belong to the selected save, Star_1, the last: no down arrow.
+        string named = Game.NewFolder();
+        string[] output = Game.Run(TwoSaves + "tap 57 250\nwait 0.1\ntap 260 50\ntype Orion\ntap 115 527\nwait 0.1\n", named);
+        Assert.DoesNotContain(output, l => l.StartsWith("error"));
+        string saves = File.ReadAllText(Path.Combine(Galaxy(named), "Saves.xml"));
+        Assert.True(saves.IndexOf("Vega") < saves.IndexOf("Star_1"));
     }
 
     const string TwoSaves = Game.AddTwo + "tap 600 500\ntap 260 50\ntype Vega\n" + Game.Save + "tap 57 250\nwait 0.1\ntap 972 250\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\n" + Game.Save;
@@ -127,12 +142,12 @@ public class GalaxyEditorTests
     public void SaveListLoadsASaveAndTheArrowsReorderIt()
     {
         string data = Game.NewFolder();
-        // A third system, Star_2, is saved by tapping Star_1; the up arrow's top is tapped, so the list snaps under the finger.
-        string[] output = Game.Run(TwoSaves + "tap 57 250\nwait 0.1\ntap 972 250\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\ntap 57 468\nwait 0.1\nshow\ntap 115 415\nwait 0.1\nshow\n", data);
+        // A third system, Star_2, is saved by tapping Star_1; the up arrow is tapped where the down arrow lands after the move.
+        string[] output = Game.Run(TwoSaves + "tap 57 250\nwait 0.1\ntap 972 250\npress 527 222\nmove 300 300 0.5\nrelease\nwait 0.1\ntap 57 468\nwait 0.1\nshow\ntap 115 420\nwait 0.1\nshow\n", data);
         string[] shows = Game.Shows(output);
         Assert.Contains("object Star_1 172 384", shows[1]);
-        Assert.Contains("gui label 15 410 83 103 \"Star_1\"", shows[1]);
-        Assert.Contains("gui button 97.28 409.29 36.86 44.54 \"\" buttonStyle", shows[1]);
+        Assert.Contains("gui label 15 418 83 103 \"Star_1\"", shows[1]);
+        Assert.Contains("gui button 97.28 417.29 36.86 44.54 \"\" buttonStyle", shows[1]);
         Assert.True(File.Exists(Path.Combine(Galaxy(data), "Star_2.xml")));
         Assert.Contains("gui label 15 301 83 103 \"Star_1\"", shows[2]);
         Assert.Contains("gui label 15 418 83 103 \"Vega\"", shows[2]);

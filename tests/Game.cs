@@ -17,7 +17,7 @@ static class Game
 
     public static string NewFolder() { return Directory.CreateTempSubdirectory().FullName; }
 
-    public static string[] Run(string commands, string data = null)
+    public static string[] Run(string commands, string data = null, string culture = null)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "example.dll") + "\"")
         {
@@ -25,6 +25,7 @@ static class Game
             RedirectStandardOutput = true,
         };
         start.Environment["PERSISTENT_DATA_PATH"] = data ?? NewFolder();
+        if (culture != null) start.Environment["LC_ALL"] = culture;
         using (Process p = Process.Start(start))
         {
             p.StandardInput.Write(commands);
