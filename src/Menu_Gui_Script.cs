@@ -39,8 +39,8 @@ public class Menu_Gui_Script : MonoBehaviour {
         StateScript.Payed = PlayerPrefs.GetInt("HasPayed", 0) == 1;
 
         //Setup Load Menu object
-        loadMenu = new Scroll_Menu((int)((float)Screen.width * 0.22f), (int)((float)Screen.height * 0.417f),
-                                   (int)((float)Screen.width * 0.56f), (int)((float)Screen.height * 0.167f), true, true, true);
+        loadMenu = new Scroll_Menu((int)(Screen.width * 0.22f), (int)(Screen.height * 0.417f),
+                                   (int)(Screen.width * 0.56f), (int)(Screen.height * 0.167f), true, true, true);
         //If we don't currently have a saves folder, make one
         if( !Directory.Exists(Application.persistentDataPath + @"/Saves") ) {
             Directory.CreateDirectory(Application.persistentDataPath + @"/Saves");

@@ -26,10 +26,10 @@ public class ShowWave : MonoBehaviour {
 		GL.Color (Color.white);
 		for(int i = 0; i < sections; i++){
 			float x = i*4*Mathf.PI*pitch/sections;
-			GL.Vertex(new Vector2((float)i/(float)sections,0.505f + .4f*getWave(x)));
+			GL.Vertex(new Vector2((float)i/sections,0.505f + .4f*getWave(x)));
 			GL.Vertex(new Vector2((float)(i+1)/sections,.505f + .4f*getWave(x)));
 			GL.Vertex(new Vector2((float)(i+1)/sections,.495f + .4f*getWave(x)));
-			GL.Vertex(new Vector2((float)i/(float)sections,.495f + .4f*getWave(x)));
+			GL.Vertex(new Vector2((float)i/sections,.495f + .4f*getWave(x)));
 		}
 		GL.End ();
 		GL.PopMatrix ();

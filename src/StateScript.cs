@@ -259,7 +259,7 @@ public class StateScript : MonoBehaviour {
 	public static void setSelection(Transform obj, int index)
 	{
 		selected = obj;
-		selectedName = obj.name.Split('_')[1].ToString().Split('(')[0];
+		selectedName = obj.name.Split('_')[1].Split('(')[0];
 		selectedIndex = index;
 		if(obj.localScale.x == 0.5)
 		{
@@ -400,7 +400,7 @@ public class StateScript : MonoBehaviour {
 						GameObject planet;
 					
 					
-						planet = Instantiate(Resources.Load(reader.GetAttribute(0)) as GameObject) as GameObject;
+						planet = Instantiate(Resources.Load(reader.GetAttribute(0))) as GameObject;
 						planet.name = reader.GetAttribute(0);
 						int orbit = XmlConvert.ToInt32(reader.GetAttribute(1));
 						PlanetScript aPlanet = planet.GetComponent<PlanetScript>();
@@ -408,11 +408,11 @@ public class StateScript : MonoBehaviour {
 						AudioSource planetAudio = planet.AddComponent("AudioSource") as AudioSource;
 						planetAudio.playOnAwake = false;
 						planetAudio.clip = Resources.Load("Music/Planet Audio Samples/" + reader.GetAttribute(2)) as AudioClip;
-						planetAudio.pitch = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(3));
-						planetAudio.volume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
-						aPlanet.baseVolume = (float)System.Xml.XmlConvert.ToDouble(reader.GetAttribute(4));
+						planetAudio.pitch = (float)XmlConvert.ToDouble(reader.GetAttribute(3));
+						planetAudio.volume = (float)XmlConvert.ToDouble(reader.GetAttribute(4));
+						aPlanet.baseVolume = (float)XmlConvert.ToDouble(reader.GetAttribute(4));
 						calculatePlayLength(planetAudio);
-						aPlanet.changeOrbit((orbit));
+						aPlanet.changeOrbit(orbit);
 					}
 				}
 			}
@@ -561,12 +561,12 @@ public class StateScript : MonoBehaviour {
 						tempSource.loop = false;
 						tempSource.playOnAwake = false;
 						tempSource.clip = Resources.Load("Music/Planet Audio Samples/" + planet_menu.getParentNode().Name + "/" + planet_menu.getNodeAttribute(selectedInt, 2)) as AudioClip;
-						tempSource.pitch = (float)(1 + ((Math.Round((double)tempSource.clip.length) - tempSource.clip.length) / (double)tempSource.clip.length));
+						tempSource.pitch = (float)(1 + ((Math.Round(tempSource.clip.length) - tempSource.clip.length) / tempSource.clip.length));
 						newPlanet.GetComponent<PlanetScript>().baseVolume = 1;
 						newPlanet.transform.localScale = new Vector3(2.5f,2.5f,2.5f);
 						newPlanet.transform.position = new Vector3(12,5.5f,0);
 						selected = newPlanet.transform;
-						selectedName = newPlanet.name.Split('_')[1].ToString().Split('(')[0];
+						selectedName = newPlanet.name.Split('_')[1].Split('(')[0];
 						selectedIndex = -1;
 						tempSource.Play();
 						menuBlock = false;
@@ -958,7 +958,7 @@ public class StateScript : MonoBehaviour {
 
 			GUI.Box(new Rect(Screen.width * 0.694f, Screen.height * 0.021f,
 			                 Screen.width * 0.095f, Screen.height * 0.088f),
-			        "VOLUME\n" + Math.Round((double) (100 * planet.baseVolume )) + "%");
+			        "VOLUME\n" + Math.Round(100 * planet.baseVolume) + "%");
 			if(GUI.Button(new Rect(Screen.width * 0.611f, Screen.height * 0.021f,
 			                       Screen.width * 0.066f, Screen.height * 0.088f),
 			              "-"))
@@ -973,7 +973,7 @@ public class StateScript : MonoBehaviour {
 			}
 			GUI.Box(new Rect(Screen.width * 0.435f, Screen.height * 0.021f,
 			                 Screen.width * 0.148f, Screen.height * 0.088f),
-			        Math.Round((double)(selected.audio.clip.length * selected.audio.pitch)) + " Seconds");
+			        Math.Round(selected.audio.clip.length * selected.audio.pitch) + " Seconds");
 		}
 	}
 	
@@ -1060,7 +1060,7 @@ public class StateScript : MonoBehaviour {
 		Camera.mainCamera.orthographic = true;
 		Camera.mainCamera.transform.eulerAngles = Vector3.zero;
 		Camera.mainCamera.transform.position = new Vector3(11.5f, 0, -20);
-		Camera.mainCamera.orthographicSize = 1 + (float)Screen.height * 16/(float)Screen.width;
+		Camera.mainCamera.orthographicSize = 1 + (float)Screen.height * 16/Screen.width;
 	}
 
 	public void HasPayed()
