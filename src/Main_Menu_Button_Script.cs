@@ -51,8 +51,7 @@ public class Main_Menu_Button_Script : MonoBehaviour {
 	}
 
 	void OnMouseDown() {
-    string name = transform.name;
-    switch(name){
+    switch(transform.name){
       case "Start":
         start = true;
         Menu_Script.drawIndicators = false;

@@ -155,8 +155,7 @@ public class Menu_Gui_Script : MonoBehaviour {
                 StateScript.galaxyName = savedFiles.FirstChild.ChildNodes[buttonPressed].Attributes[0].Value;
                 drawLoadMenu = false;
                 if ( StateScript.sfx ) {
-                    AudioSource temp = Camera.main.GetComponents<AudioSource>()[2];
-                    temp.Play();
+                    Camera.main.GetComponents<AudioSource>()[2].Play();
                 }
                 Application.LoadLevel(2);
             }

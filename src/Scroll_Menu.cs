@@ -426,7 +426,6 @@ public class Scroll_Menu {
 		}
 		
 		//Draw Box
-		bool ar = true;
 		if (drawBox) {
 			GUI.Box(Box, string.Empty);
 		}
@@ -527,7 +526,7 @@ public class Scroll_Menu {
 				}
 			}
 		}
-		else if (useIcon == ar) {
+		else if (useIcon) {
 			if (horizontal) {
 				foreach (XmlNode node in nodes) {			
 					int tempX = X + offset;

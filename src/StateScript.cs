@@ -397,10 +397,7 @@ public class StateScript : MonoBehaviour {
 				
 					if(reader.Name == "planet")
 					{
-						GameObject planet;
-					
-					
-						planet = Instantiate(Resources.Load(reader.GetAttribute(0))) as GameObject;
+						GameObject planet = Instantiate(Resources.Load(reader.GetAttribute(0))) as GameObject;
 						planet.name = reader.GetAttribute(0);
 						int orbit = XmlConvert.ToInt32(reader.GetAttribute(1));
 						PlanetScript aPlanet = planet.GetComponent<PlanetScript>();

@@ -192,7 +192,6 @@ public class SunScript : MonoBehaviour {
     /// </summary>
     void Fade()
     {
-        int i = 0;
         foreach (Orbit o in orbits)
         {
             if (o.assigned)
@@ -212,7 +211,6 @@ public class SunScript : MonoBehaviour {
                 {
                     o.getPlanet().audio.volume = (10 *volume* (StateScript.playLength * StateScript.rotations - StateScript.playTime) / StateScript.playLength);
                 }
-                i++;
             }
         }
 

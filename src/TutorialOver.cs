@@ -36,8 +36,7 @@ class Box
 		triggerArea = TriggerArea;
 		image = Image;
 		// Underscores become the combining low line, which draws under the character before it.
-		Text = Text.Replace ("_", "\u0332");
-		text = Text;
+		text = Text.Replace ("_", "\u0332");
 		// The two-letter codes pick vertical U, M or B and horizontal L, C or R; any other code
 		// centres the text.
 		switch (Justify) {
