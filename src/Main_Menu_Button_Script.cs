@@ -87,7 +87,7 @@ public class Main_Menu_Button_Script : MonoBehaviour {
     temp = Camera.mainCamera.transform.eulerAngles;
     // Alternates the camera between yaw 0 and 180; at 180 the cosine is -1, so z becomes 2.25+0.75
     // = 3, and at 0 it becomes -2.25+0.75 = -1.5.
-    temp.y = temp.y > 100 ? 00 : 180;
+    temp.y = temp.y > 100 ? 0 : 180;
     Camera.mainCamera.transform.eulerAngles = temp;
     const float radius = 2.25F;
     Camera.main.transform.position = new Vector3(0,0,-radius*Mathf.Cos(Camera.main.transform.eulerAngles.y*Mathf.Deg2Rad)+0.75F);

@@ -26,7 +26,7 @@ public class SunScript : MonoBehaviour {
 
 	// Use this for initialization
 	private void Awake () {
-		for (int i = 0; i<7; i++)
+		for (int i = 0; i<orbits.Length; i++)
         {
             if (orbits[i]==null)
             {
