@@ -50,7 +50,7 @@ public class StateScript : MonoBehaviour {
 
 	//on the go music changing variables
 	private float playingAngleTheta;
-	private float playingAngleThi;
+	private float playingAnglePhi;
 
 	public Transform main_light;
 	
@@ -170,7 +170,7 @@ public class StateScript : MonoBehaviour {
 				else if(Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
 					//Hacky way to save how much the camera has been rotated
-					Quaternion rot = Quaternion.AngleAxis(playingAngleThi, Vector3.up);
+					Quaternion rot = Quaternion.AngleAxis(playingAnglePhi, Vector3.up);
 					
 					// If the up/down rotations dont exceed 80 degrees rotate them
 					if((playingAngleTheta > -80 && Input.GetTouch(0).position.y - lastMouse.y < 0) || 
@@ -204,7 +204,7 @@ public class StateScript : MonoBehaviour {
 					                                         Vector3.up, 
 					                                         Input.GetTouch(0).position.x - lastMouse.x);
 					
-					playingAngleThi += Input.GetTouch(0).position.x - lastMouse.x;
+					playingAnglePhi += Input.GetTouch(0).position.x - lastMouse.x;
 					
 					lastMouse = Input.GetTouch(0).position;
 				}
@@ -863,7 +863,7 @@ public class StateScript : MonoBehaviour {
 		Star.GetComponentInChildren<Light>().intensity = 0;
 		Star.GetComponent<SphereCollider>().enabled = true;
 		playingAngleTheta = 0;
-		playingAngleThi = 0;
+		playingAnglePhi = 0;
 		drawProgressBar = false;
 
 		//Reset BlackHoleMovement
